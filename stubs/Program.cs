@@ -1,5 +1,5 @@
 // Stand-in for Melvaria's MelvariaServer.asmx and FileServer.asmx, for the tests and the example:
-// not the real services. Answers from data.xml and keeps files in files/ (both beside the working folder).
+// not the real services. Answers from data.xml and keeps files in files/, both in the working folder (stubs/).
 using System.Data;
 using System.ServiceModel;
 using System.Xml.Serialization;
@@ -45,14 +45,17 @@ public class FileServer
 
     [OperationContract]
     [return: XmlArray("GetFileListResult")]
-    public string[] GetFileList(string path) =>
-        Directory.Exists(Path.Combine(Root, path)) ? Directory.GetFiles(Path.Combine(Root, path)).Select(Path.GetFileName).ToArray()! : [];
+    public string[] GetFileList(string path)
+    {
+        var folder = Path.Combine(Root, path);
+        return Directory.Exists(folder) ? Directory.GetFiles(folder).Select(Path.GetFileName).ToArray() : [];
+    }
 
     [OperationContract]
     public void UploadBlockBytes(string fileName, byte[] data, bool isFirst)
     {
         var path = Path.Combine(Root, fileName);
-        Directory.CreateDirectory(Path.GetDirectoryName(path)!);
+        Directory.CreateDirectory(Path.GetDirectoryName(path));
         using var stream = new FileStream(path, isFirst ? FileMode.Create : FileMode.Append);
         stream.Write(data);
     }
