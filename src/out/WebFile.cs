@@ -84,7 +84,7 @@ namespace Melvaria
                 string newFileName = System.IO.Path.GetFileName(sp.Uid);
                 try
                 {
-                    using (System.IO.FileStream fs = new System.IO.FileStream(sp.Uid, System.IO.FileMode.Open))
+                    using (System.IO.FileStream fs = new System.IO.FileStream(sp.Uid, System.IO.FileMode.Open, System.IO.FileAccess.Read))
                     {
                         while (i < fs.Length)
                         {
