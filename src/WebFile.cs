@@ -103,7 +103,7 @@ namespace Melvaria
                     }
                     tb.Uid = "2";
                     sp.Uid = WebUrl.FileServer + fileKind + fileId + "/" + newFileName;
-                    ((tb.Inlines.FirstInline as Hyperlink)).Foreground=Brushes.Black;
+                    (tb.Inlines.FirstInline as Hyperlink).Foreground=Brushes.Black;
                     System.Windows.Forms.Application.DoEvents();
                 }
                 catch
@@ -157,7 +157,7 @@ namespace Melvaria
                 if (result == System.Windows.MessageBoxResult.OK)
                 {
                     StackPanel sp = (StackPanel)((Button)sender).Parent;
-                    TextBlock tb = (TextBlock)(sp.Children[1]);
+                    TextBlock tb = (TextBlock)sp.Children[1];
                     string fileName = sp.Uid;
                     if (tb.Uid != "1")
                         WebSrv.file.DeleteFile(fileName.Replace(WebUrl.FileServer, ""));
